@@ -83,13 +83,12 @@ public static class ServiceProviderExtentions
         var cache = serviceProvider.GetService<ICache>();
         if (expiry.HasValue)
         {
-            // When no ICache is registered this returns null rather than a task, so awaiting the
-            // result throws.
-            return cache?.StoreAsync(key, value, CacheType.General, ExpirationMode.Absolute, expiry.Value);
+            // When no ICache is registered this returns a completed task and stores nothing.
+            return cache?.StoreAsync(key, value, CacheType.General, ExpirationMode.Absolute, expiry.Value) ?? Task.CompletedTask;
         }
         else
         {
-            return cache?.StoreAsync(key, value, CacheType.General, ExpirationMode.None, TimeSpan.Zero);
+            return cache?.StoreAsync(key, value, CacheType.General, ExpirationMode.None, TimeSpan.Zero) ?? Task.CompletedTask;
         }
     }
 
@@ -118,8 +117,8 @@ public static class ServiceProviderExtentions
     public static Task CacheRemoveAsync(this IServiceProvider serviceProvider, string key)
     {
         var cache = serviceProvider.GetService<ICache>();
-        // Returns null instead of a task when no ICache is registered.
-        return cache?.RemoveAsync(key, CacheType.General);
+        // Returns a completed task and removes nothing when no ICache is registered.
+        return cache?.RemoveAsync(key, CacheType.General) ?? Task.CompletedTask;
     }
 
     #endregion
