@@ -24,8 +24,8 @@ public class CachingClearAttribute : CacheAttribute
     internal string ClassName { get; private set; }
 
     /// <summary>
-    /// Targets a method by type and name; a null type is allowed and is passed to the method lookup
-    /// as is.
+    /// Targets a method by type and name; a null type stands for the type that declares the
+    /// intercepted method.
     /// </summary>
     public CachingClearAttribute(Type type, string name)
     {
@@ -72,6 +72,9 @@ public class CachingClearAttribute : CacheAttribute
                 }
                 else
                 {
+                    // Without an explicit type, the method is looked up on the type declaring the
+                    // intercepted method.
+                    MethodType ??= context.ServiceMethod.DeclaringType;
                     var method = CacheHelper.GetCachingMethod(MethodType, MethodName);
                     // If the named method cannot be found, nothing is flushed and no error is
                     // raised.

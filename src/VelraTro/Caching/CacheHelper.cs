@@ -337,26 +337,29 @@ namespace VelraTro.Caching
         /// Looks for a method carrying CachingAttribute under methodName, or methodName + "Async"
         /// when the plain name is absent. It checks in this order: the type, the interface chosen
         /// by GetInterface, that interface's own interfaces, then the base type through recursion.
+        /// Returns null when no such method is found.
         /// </summary>
         internal static MethodInfo GetCachingMethod(this Type type, string methodName)
         {
+            if (type is null)
+                return null;
             var t = type;
             var m = t.GetMethod(methodName);
             if (m is null)
                 m = t.GetMethod(methodName + "Async");
-            var caching = m.GetCustomAttribute<CachingAttribute>();
+            var caching = m?.GetCustomAttribute<CachingAttribute>();
             if (caching is not null)
                 return m;
 
             t = type.GetInterface();
-            m = t.GetMethod(methodName);
+            m = t?.GetMethod(methodName);
             if (m is null)
-                m = t.GetMethod(methodName + "Async");
-            caching = m.GetCustomAttribute<CachingAttribute>();
+                m = t?.GetMethod(methodName + "Async");
+            caching = m?.GetCustomAttribute<CachingAttribute>();
             if (caching is not null)
                 return m;
 
-            if (caching is null)
+            if (caching is null && t is not null)
             {
                 foreach (var tp in t.GetInterfaces())
                 {
@@ -364,7 +367,7 @@ namespace VelraTro.Caching
                     m = t.GetMethod(methodName);
                     if (m is null)
                         m = t.GetMethod(methodName + "Async");
-                    caching = m.GetCustomAttribute<CachingAttribute>();
+                    caching = m?.GetCustomAttribute<CachingAttribute>();
                     if (caching is not null)
                         break;
                 }
@@ -374,7 +377,7 @@ namespace VelraTro.Caching
                 return m;
 
             if (caching is null)
-                return GetCachingMethod(t.BaseType, methodName);
+                return GetCachingMethod(type.BaseType, methodName);
 
             return null; // Never hit here
         }
