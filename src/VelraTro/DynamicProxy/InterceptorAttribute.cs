@@ -24,5 +24,15 @@ namespace VelraTro.DynamicProxy
         /// </summary>
         /// <param name="context">The intercepted method information.</param>
         protected virtual Task ExecutedAsync(InterceptorContext context) => Task.CompletedTask;
+
+        /// <summary>
+        /// Runs <see cref="ExecutingAsync"/> for the proxy.
+        /// </summary>
+        internal Task OnExecutingAsync(InterceptorContext context) => ExecutingAsync(context);
+
+        /// <summary>
+        /// Runs <see cref="ExecutedAsync"/> for the proxy.
+        /// </summary>
+        internal Task OnExecutedAsync(InterceptorContext context) => ExecutedAsync(context);
     }
 }
