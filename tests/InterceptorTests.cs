@@ -143,12 +143,12 @@ public class InterceptorTests
     private bool Cached(string key, string region = GetRegion) => Cache.Exist(key, CacheType.General, region);
 
     [Fact]
-    public void ProxyRunsTheAttributesInOrderAroundTheCall()
+    public async Task ProxyRunsTheAttributesInOrderAroundTheCall()
     {
         TraceAttribute.Trace.Clear();
         Assert.Equal(5, _service.Add(2, 3));
         Assert.Equal(["1 before Add(2,3)", "2 before Add(2,3)", "1 after 5", "2 after 5"], TraceAttribute.Trace);
-        Assert.True(_service.PingAsync().Wait(5000));
+        await _service.PingAsync();
         Assert.Equal(0, _service.Count());
     }
 
@@ -194,11 +194,11 @@ public class InterceptorTests
     }
 
     [Fact]
-    public void CachingRemoveRemovesTheNamedMethodsEntryInEachForm()
+    public async Task CachingRemoveRemovesTheNamedMethodsEntryInEachForm()
     {
         foreach (var id in new[] { 1, 2, 3, 4 })
             _service.Get(id);
-        _service.FindAsync("b").Wait();
+        await _service.FindAsync("b");
 
         _service.Delete(1);
         _service.Update(new Order { Id = 2 });
@@ -219,11 +219,11 @@ public class InterceptorTests
     }
 
     [Fact]
-    public void CachingClearFlushesOnlyTheNamedMethodsRegion()
+    public async Task CachingClearFlushesOnlyTheNamedMethodsRegion()
     {
         _service.Get(1);
         _service.Get(2);
-        _service.FindAsync("c").Wait();
+        await _service.FindAsync("c");
         _service.Reset();
         Assert.Equal([(CacheType.General, "VelraTro.Caching.Tests:IOrders:FindAsync", "(\"c\")")], Cache.Entries.Keys);
     }
