@@ -1,5 +1,6 @@
 using Microsoft.Extensions.Caching;
 using Microsoft.Extensions.DependencyInjection;
+using System.Reflection;
 using VelraTro.DynamicProxy;
 using Xunit;
 
@@ -125,6 +126,7 @@ public class InterceptorTests
 {
     private const string GetRegion = "VelraTro.Caching.Tests:IOrders:Get";
     private static readonly DictionaryCache Cache = new();
+    private readonly IServiceProvider _provider;
     private readonly Orders _orders;
     private readonly IOrders _service;
 
@@ -135,9 +137,9 @@ public class InterceptorTests
         services.AddSingleton<ICache>(Cache);
         services.AddSingleton<Orders>();
         services.AddTransient<IOrders>(sp => InterceptorProxy.Create<IOrders>(sp.GetRequiredService<Orders>(), sp));
-        var provider = services.BuildServiceProvider();
-        _orders = provider.GetRequiredService<Orders>();
-        _service = provider.GetRequiredService<IOrders>();
+        _provider = services.BuildServiceProvider();
+        _orders = _provider.GetRequiredService<Orders>();
+        _service = _provider.GetRequiredService<IOrders>();
     }
 
     private bool Cached(string key, string region = GetRegion) => Cache.Exist(key, CacheType.General, region);
@@ -234,5 +236,33 @@ public class InterceptorTests
         _service.Get(1);
         Assert.Equal(1, _service.Unknown(1).Id);
         Assert.True(Cached("(1)"));
+    }
+
+    private InterceptorContext GetCall(int id) => new() { ServiceProvider = _provider, ServiceMethod = typeof(IOrders).GetMethod(nameof(IOrders.Get)), Parameters = [id] };
+
+    private static Task Run(InterceptorAttribute attribute, string step, InterceptorContext context)
+        => (Task)typeof(InterceptorAttribute).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(attribute, [context]);
+
+    [Fact]
+    public async Task OneAttributeInstanceKeysEachCallByItsOwnArguments()
+    {
+        var first = _service.Get(1);
+        _service.Get(2);
+        var caching = new CachingAttribute(60);
+        foreach (var attribute in new InterceptorAttribute[] { caching, new CachingReadOnlyAttribute("VelraTro.Caching.Tests", "IOrders", "Get") })
+        {
+            var second = GetCall(2);
+            await Run(attribute, "OnExecutingAsync", GetCall(1));
+            await Run(attribute, "OnExecutingAsync", second);
+            Assert.Equal(2, ((Order)second.ReturnValue).Id);
+        }
+
+        var third = GetCall(3);
+        await Run(caching, "OnExecutingAsync", third);
+        await Run(caching, "OnExecutingAsync", GetCall(1));
+        (third.ReturnValue, third.HasValue) = (new Order { Id = 3 }, true);
+        await Run(caching, "OnExecutedAsync", third);
+        Assert.Equal(3, Cache.Retrieve<Order>("(3)", GetRegion).Id);
+        Assert.Same(first, Cache.Retrieve<Order>("(1)", GetRegion));
     }
 }

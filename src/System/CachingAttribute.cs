@@ -62,9 +62,9 @@ namespace System
             // Without a resolvable cache manager the call proceeds with no lookup.
             if (_cache is null) return;
 
-            // A key already held by this attribute instance is reused; only a null or blank key is
-            // regenerated from the context.
-            _cacheKey = string.IsNullOrWhiteSpace(_cacheKey) ? CacheHelper.GenerateCacheKey(context) : _cacheKey;
+            // The key is built from this call's arguments; only the region is kept by the attribute
+            // instance.
+            _cacheKey = CacheHelper.GenerateCacheKey(context);
             _cacheRegion = string.IsNullOrWhiteSpace(_cacheRegion) ? CacheHelper.GetCacheRegion(context.ServiceMethod) : _cacheRegion;
 
             // A null value is treated as a miss, so a method whose real result is null is never
@@ -99,7 +99,7 @@ namespace System
 
             if (_cache is null) return;
 
-            _cacheKey = string.IsNullOrWhiteSpace(_cacheKey) ? CacheHelper.GenerateCacheKey(context) : _cacheKey;
+            _cacheKey = CacheHelper.GenerateCacheKey(context);
             _cacheRegion = string.IsNullOrWhiteSpace(_cacheRegion) ? CacheHelper.GetCacheRegion(context.ServiceMethod) : _cacheRegion;
 
             // Expiration is in seconds. For example, 30 gives a 30-second span, while zero or a

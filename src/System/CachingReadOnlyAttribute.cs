@@ -35,16 +35,15 @@ public class CachingReadOnlyAttribute : CacheReadReadWriteAttribute
     }
 
     /// <summary>
-    /// The key and region are computed on the first call and then reused by every later call
-    /// through this attribute instance, so a key built from one call's arguments is used for later
-    /// calls as well.
+    /// The key is built from each call's own arguments; the region is computed on the first call
+    /// and reused by every later call through this attribute instance.
     /// </summary>
     protected override async Task ExecutingAsync(InterceptorContext context)
     {
         _cache ??= CacheHelper.GetCacheManager(context.ServiceProvider);
         if (_cache is not null)
         {
-            _cacheKey = string.IsNullOrWhiteSpace(_cacheKey) ? CacheHelper.GenerateCacheKey(context) : _cacheKey;
+            _cacheKey = CacheHelper.GenerateCacheKey(context);
             _cacheRegion = string.IsNullOrWhiteSpace(_cacheRegion) ? CacheHelper.GetCacheRegion(NamespaceName, ClassName, MethodName) : _cacheRegion;
 
             var result = await _cache.RetrieveAsync<object>(_cacheKey, CacheType.General, _cacheRegion).ConfigureAwait(false);
