@@ -9,6 +9,15 @@ public class CacheContractTests
 {
     private readonly DictionaryCache _cache = new();
 
+    /// <summary>
+    /// A local time zone other than UTC, so that a UTC deadline differs from a local one.
+    /// </summary>
+    static CacheContractTests()
+    {
+        Environment.SetEnvironmentVariable("TZ", "Asia/Tokyo");
+        TimeZoneInfo.ClearCachedData();
+    }
+
     [Fact]
     public async Task OverloadsReachTheCoreWithGeneralAndEmptyRegionWhereOmitted()
     {
@@ -55,12 +64,14 @@ public class CacheContractTests
     {
         _cache.Store("k", 1, DateTime.Now.AddMinutes(10));
         await _cache.RetrieveAsync("a", () => 2, DateTime.Now.AddMinutes(10));
+        _cache.Store("u", 3, DateTime.UtcNow.AddMinutes(10));
+        await _cache.StoreAsync("ua", 4, DateTime.UtcNow.AddMinutes(10));
         foreach (var (_, mode, expiration) in _cache.Entries.Values)
         {
             Assert.Equal(ExpirationMode.Absolute, mode);
             Assert.InRange(expiration, TimeSpan.FromMinutes(9), TimeSpan.FromMinutes(10));
         }
-        Assert.Equal(2, _cache.Entries.Count);
+        Assert.Equal(4, _cache.Entries.Count);
     }
 
     [Fact]

@@ -401,7 +401,7 @@ namespace Microsoft.Extensions.Caching
                 // leaves the key empty and runs again on the next call.
                 if (!EqualityComparer<T>.Default.Equals(value, default))
                 {
-                    // The DateTime is turned into a duration relative to DateTime.Now by the
+                    // The DateTime is turned into a duration relative to the current time by the
                     // DateTime Store overload. For example, an expiration of 10:30 requested at
                     // 10:00 becomes an absolute lifetime of 30 minutes. A time already in the past
                     // gives a negative TimeSpan, and what happens then depends on the subclass's
@@ -458,7 +458,7 @@ namespace Microsoft.Extensions.Caching
         /// <summary>
         /// Stores a value using a specific expiration DateTime for a cache type and region.
         /// </summary>
-        public virtual bool Store<TValue>(string key, TValue value, CacheType type, string region, DateTime expiration) => Store(key, value, type, region, ExpirationMode.Absolute, expiration - DateTime.Now);
+        public virtual bool Store<TValue>(string key, TValue value, CacheType type, string region, DateTime expiration) => Store(key, value, type, region, ExpirationMode.Absolute, expiration.ToUniversalTime() - DateTime.UtcNow);
 
         /// <summary>
         /// Determines whether a cache item exists for the specified key using the general cache type and optional cancellation token.
@@ -1001,8 +1001,8 @@ namespace Microsoft.Extensions.Caching
                 // lookup as well.
                 if (!EqualityComparer<T>.Default.Equals(value, default))
                 {
-                    // The DateTime overload works out the lifetime as expiration minus
-                    // DateTime.Now at the moment of storing, not at the time of the call. A slow
+                    // The DateTime overload works out the lifetime as expiration minus the
+                    // current time at the moment of storing, not at the time of the call. A slow
                     // factory therefore shortens the stored lifetime: a 10:30 deadline reached at
                     // 10:05 after a 5-minute factory run stores 25 minutes. A deadline in the past
                     // gives a negative duration.
@@ -1147,7 +1147,7 @@ namespace Microsoft.Extensions.Caching
         /// </summary>
         public virtual Task<bool> StoreAsync<TValue>(string key, TValue value, CacheType type, string region, DateTime expiration,
             CancellationToken cancellationToken = default)
-            => StoreAsync(key, value, type, region, ExpirationMode.Absolute, expiration - DateTime.Now, cancellationToken);
+            => StoreAsync(key, value, type, region, ExpirationMode.Absolute, expiration.ToUniversalTime() - DateTime.UtcNow, cancellationToken);
 
         /// <summary>
         /// Stores a value asynchronously in the cache.
