@@ -252,6 +252,10 @@ namespace VelraTro.Caching
                                         {
                                             obj1 = obj2[field];
                                         }
+                                        else
+                                        {
+                                            obj1 = null;
+                                        }
 
                                         if (obj1 is null)
                                         {
@@ -286,7 +290,7 @@ namespace VelraTro.Caching
                     {
                         // Every occurrence of the placeholder in the template is replaced with the
                         // formatted value.
-                        keyStr = Regex.Replace(keyStr, "\\{" + item.Key + "\\}", item.Value);
+                        keyStr = Regex.Replace(keyStr, "\\{" + item.Key + "\\}", _ => item.Value);
                     }
                 }
                 builder.Append(keyStr);
