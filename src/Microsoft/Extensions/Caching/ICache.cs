@@ -7,7 +7,7 @@ namespace Microsoft.Extensions.Caching
     /// Provides an interface for the underlying data store.
     /// Implement this interface to create a caching handler.
     /// </summary>
-    public interface ICache : ICache_Async
+    public partial interface ICache
     {
         /// <summary>
         /// Checks if a specified key exists in the cache manager.

@@ -7,7 +7,7 @@ namespace Microsoft.Extensions.Caching;
 /// with a CacheType, with both) and in blocking and asynchronous forms. A new overload added to one
 /// scope has to be mirrored in the others or callers lose that combination.
 /// </summary>
-public interface ICache_Async
+public partial interface ICache
 {
     #region Instance methods (Async)
 
