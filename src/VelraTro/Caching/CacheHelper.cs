@@ -62,7 +62,7 @@ namespace VelraTro.Caching
         /// </summary>
         internal static string GenerateCacheKey(this InterceptorContext context)
         {
-            IList<string> text = CacheHelper.FormatArgumentsToPartOfCacheKey((object[])context.Parameters);
+            IList<string> text = FormatArgumentsToPartOfCacheKey(context.Parameters);
             return GenerateCacheKey(text);
         }
         /// <summary>
@@ -84,8 +84,7 @@ namespace VelraTro.Caching
             {
                 var values = new List<string>();
                 ParameterInfo[] pInfos = context.ServiceMethod.GetParameters();
-                IDictionary<string, object> obj = default;
-                bool flag = false;
+                IDictionary<string, object> argumentProperties = default;
                 // Goes in the order of method's parameters, not ServiceMethod's, so that order
                 // decides the order of values in the key. Names are compared without regard to
                 // case.
@@ -97,18 +96,18 @@ namespace VelraTro.Caching
                         // Only built once per call, from the first ServiceMethod parameter that is
                         // not a scalar type. Parameter names with no match are then read from that
                         // argument's properties.
-                        if (obj is null && pInfos is not null && pInfos.Length > 0)
+                        if (argumentProperties is null && pInfos is not null && pInfos.Length > 0)
                         {
                             var p = pInfos?.FirstOrDefault(p => !p.ParameterType.IsBaseType());
                             if (p is not null)
                             {
-                                obj = new RouteValueDictionary(context.Parameters.GetValue(p.Position));
+                                argumentProperties = new RouteValueDictionary(context.Parameters.GetValue(p.Position));
                             }
                         }
 
-                        if (obj is not null && obj.ContainsKey(param.Name))
+                        if (argumentProperties is not null && argumentProperties.ContainsKey(param.Name))
                         {
-                            arg = obj[param.Name];
+                            arg = argumentProperties[param.Name];
                             values.Add(GetArgumentValue(arg));
                             args.Add(arg);
                         }
@@ -146,13 +145,13 @@ namespace VelraTro.Caching
                 {
                     int splitIndex = 0;
                     string curParam, nextParam;
-                    int deep = 0;
-                    object obj1;
+                    int depth = 0;
+                    object current;
                     ParameterInfo pInfo;
                     string field;
                     IDictionary<string, string> values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-                    IDictionary<string, object> obj2;
-                    IDictionary<string, object> all = default(IDictionary<string, object>);
+                    IDictionary<string, object> currentProperties;
+                    IDictionary<string, object> argumentProperties = default;
                     foreach (Match item in rgx.Matches(format))
                     {
                         if (item.Success)
@@ -164,10 +163,10 @@ namespace VelraTro.Caching
                             if (!values.ContainsKey(curParam))
                             {
                                 nextParam = curParam;
-                                deep = 0;
-                                obj1 = null;
-                                obj2 = null;
-                                // Walks the dotted path one segment at a time. At deep 0 the
+                                depth = 0;
+                                current = null;
+                                currentProperties = null;
+                                // Walks the dotted path one segment at a time. At depth 0 the
                                 // segment names a parameter; deeper segments name properties of
                                 // the object reached so far. A null or scalar value ends the walk
                                 // early, and that value is used.
@@ -184,7 +183,7 @@ namespace VelraTro.Caching
                                         field = nextParam.Trim('.');
                                         nextParam = string.Empty;
                                     }
-                                    if (deep == 0)
+                                    if (depth == 0)
                                     {
                                         pInfo = pInfos.FirstOrDefault(p => p.Name.Equals(field, StringComparison.OrdinalIgnoreCase));
                                         if (pInfo is null)
@@ -195,18 +194,18 @@ namespace VelraTro.Caching
                                             // resolves to null.
                                             if (string.IsNullOrWhiteSpace(nextParam))
                                             {
-                                                if (all is null && pInfos is not null && pInfos.Length > 0)
+                                                if (argumentProperties is null && pInfos is not null && pInfos.Length > 0)
                                                 {
                                                     var p = pInfos?.FirstOrDefault(p => !p.ParameterType.IsBaseType());
                                                     if (p is not null)
                                                     {
-                                                        all = new RouteValueDictionary(context.Parameters.GetValue(p.Position));
+                                                        argumentProperties = new RouteValueDictionary(context.Parameters.GetValue(p.Position));
                                                     }
                                                 }
 
-                                                if (all is not null && all.ContainsKey(field))
+                                                if (argumentProperties is not null && argumentProperties.ContainsKey(field))
                                                 {
-                                                    arg = all[field];
+                                                    arg = argumentProperties[field];
                                                     values.Add(item.Groups["param"].Value, GetArgumentValue(arg));
                                                     args.Add(arg);
                                                     break;
@@ -227,60 +226,60 @@ namespace VelraTro.Caching
                                                 break;
                                             }
                                         }
-                                        obj1 = context.Parameters.GetValue(pInfo.Position);
-                                        if (obj1 is null)
+                                        current = context.Parameters.GetValue(pInfo.Position);
+                                        if (current is null)
                                         {
                                             arg = null;
                                             values.Add(item.Groups["param"].Value, GetArgumentValue(arg));
                                             args.Add(arg);
                                             break;
                                         }
-                                        if (obj1.GetType().IsBaseType())
+                                        if (current.GetType().IsBaseType())
                                         {
-                                            arg = obj1;
+                                            arg = current;
                                             values.Add(item.Groups["param"].Value, GetArgumentValue(arg));
                                             args.Add(arg);
                                             break;
                                         }
                                         // Complex objects are read through RouteValueDictionary,
                                         // which exposes their public properties by name.
-                                        obj2 = new RouteValueDictionary(obj1);
+                                        currentProperties = new RouteValueDictionary(current);
                                     }
-                                    else if (obj2 is not null)
+                                    else if (currentProperties is not null)
                                     {
-                                        if (obj2.ContainsKey(field))
+                                        if (currentProperties.ContainsKey(field))
                                         {
-                                            obj1 = obj2[field];
+                                            current = currentProperties[field];
                                         }
                                         else
                                         {
-                                            obj1 = null;
+                                            current = null;
                                         }
 
-                                        if (obj1 is null)
+                                        if (current is null)
                                         {
                                             arg = null;
                                             values.Add(item.Groups["param"].Value, GetArgumentValue(arg));
                                             args.Add(arg);
                                             break;
                                         }
-                                        if (obj1.GetType().IsBaseType())
+                                        if (current.GetType().IsBaseType())
                                         {
-                                            arg = obj1;
-                                            values.Add(item.Groups["param"].Value, GetArgumentValue(obj1));
+                                            arg = current;
+                                            values.Add(item.Groups["param"].Value, GetArgumentValue(current));
                                             args.Add(arg);
                                             break;
                                         }
-                                        obj2 = new RouteValueDictionary(obj1);
+                                        currentProperties = new RouteValueDictionary(current);
                                     }
                                     if (string.IsNullOrWhiteSpace(nextParam))
                                     {
-                                        arg = obj1;
+                                        arg = current;
                                         values.Add(item.Groups["param"].Value, GetArgumentValue(arg));
                                         args.Add(arg);
                                         break;
                                     }
-                                    deep++;
+                                    depth++;
                                 }
                             }
                         }
