@@ -54,7 +54,7 @@ public class CachingClearAttribute : CacheAttribute
         MethodName = name;
     }
 
-    public CachingClearAttribute(string name) : this((Type)null, name) { }
+    public CachingClearAttribute(string name) : this(null, name) { }
 
     protected override async Task ExecutedAsync(InterceptorContext context)
     {

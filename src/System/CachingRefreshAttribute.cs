@@ -20,7 +20,7 @@ public class CachingRefreshAttribute : CachingRemoveAttribute
     /// </summary>
     public CachingRefreshAttribute(Type type, string name) : this(type, name, string.Empty) { }
 
-    public CachingRefreshAttribute(string name, string format) : this((Type)null, name, format) { }
+    public CachingRefreshAttribute(string name, string format) : this(null, name, format) { }
 
     public CachingRefreshAttribute(string name) : this(name, string.Empty) { }
 }
